@@ -1,0 +1,7 @@
+namespace reform
+{
+  public abstract class Creator<T>
+  {
+    public abstract T create(params string[] args);
+  }
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic; //Dictionary
+using System.Net; //IPEndPoint
+
+namespace reform
+{
+  public class SourceMonitor
+  {
+    public void AddSource(Source source)
+    {
+      if (sourcemap_.ContainsKey(source)) 
+        throw new Exception("Source is already monitored");
+      sourcemap_.Add(source,new List<Source>());
+      source.ActivateRead(HandleRead);
+    }
+    public void RemoveSource(Source source)
+    {
+      if (!sourcemap_.ContainsKey(source)) 
+        throw new Exception("Target source does not exist");
+      sourcemap_.Remove(source);
+    }
+    public void AddSourceMapping(Source fromSource,Source toSource)
+    {
+      if (!sourcemap_.ContainsKey(fromSource)) 
+        throw new Exception("Target source does not exist");
+      sourcemap_[fromSource].Add(toSource);
+    }
+    public void RemoveSourceMapping(Source fromSource,Source toSource)
+    {
+      if (!sourcemap_.ContainsKey(fromSource)) 
+        throw new Exception("Target source does not exist");
+      sourcemap_[fromSource].Remove(toSource);      
+    }
+    public void HandleRead(IAsyncResult ar)
+    {
+      Source source;
+      bool validSource = false;
+      RawData data = new RawData(0);
+
+      if (ar.AsyncState is UnicastSource)
+      {
+        UnicastSource state = (UnicastSource)ar.AsyncState;
+        IPEndPoint remote = state.SourceIP;
+        data.Data = state.EndReceive(ar, ref remote);
+        source = state;
+        validSource = true;
+      }
+      else { source = null; }
+      
+      if (validSource)
+      {
+        foreach (Source destSource in sourcemap_[source])
+        { 
+          destSource.Write(data);
+        }
+      }
+    }
+
+    protected Dictionary<Source,List<Source>> 
+            sourcemap_ = new Dictionary<Source,List<Source>>();
+  }
+}
