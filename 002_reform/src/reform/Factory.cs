@@ -1,13 +1,18 @@
 using System;
 using System.Collections.Generic; //Dictionary
+using reform.core;
 
 namespace reform
 {
   public class Factory<T>
   {
+    public void AddCreator(FactoryCreator<T> creator)
+    {
+      creators_.Add(creator.TypeName,creator);
+    }
     public T create(string type, params string[] args)
     {
-      Creator<T> creator;        
+      FactoryCreator<T> creator;        
       bool valid = creators_.TryGetValue(type,out creator);
       if (!valid) { throw new Exception(
                       String.Format("Type-name \"{0}\" is invalid.",type)); }
@@ -15,7 +20,7 @@ namespace reform
       return creator.create(args);
     }
 
-    protected Dictionary<string,Creator<T>> creators_ = new Dictionary
-      <string,Creator<T>>();
+    protected Dictionary<string,FactoryCreator<T>> creators_ = new Dictionary
+      <string,FactoryCreator<T>>();
   }
 }

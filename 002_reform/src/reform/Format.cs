@@ -6,6 +6,10 @@ namespace reform
                               get {return id_;}
                               protected set {id_=value;}
                             }       
+    public virtual string Description()
+    {
+      return "format " + id_;
+    }
     protected long id_ = 0;
   }
 }

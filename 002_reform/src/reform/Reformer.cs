@@ -1,10 +1,26 @@
 using System;
 using System.Collections.Generic;
+using System.Net.Sockets;
+using System.Threading;
+using reform.core;
 
 namespace reform
 {
   public class Reformer
   {
+    protected Reformer()
+    {
+      sourceFactory_.AddCreator(new UnicastSourceCreator());
+    }
+    public static Reformer Singleton
+    {
+      get { return singleton_; }
+    }
+    public ChannelParser RemoteParser
+    {
+      get { return remoteParser_; }
+      set { remoteParser_ = value; }
+    }
     public Source create(string type, params string[] args)
     {
       Source source = sourceFactory_.create(type,args);
@@ -43,10 +59,57 @@ namespace reform
     {
       get { return formats_; }
     }
+    public void listen(int port)
+    {
+      channelListener_.AddListener(port,HandleAccept);
+    }
+    public void listen(int port, string iface)
+    {
+      channelListener_.AddListener(port,iface,HandleAccept);
+    }
+    public void deafen(int port)
+    {
+      channelListener_.RemoveListener(port);
+    }
+    public void open(int port, string host)
+    {
+      Socket socket = new Socket(AddressFamily.InterNetwork,
+                                 SocketType.Stream,ProtocolType.Tcp);
+      socket.Connect(host,port);
+      channels_.Add(new Channel(socket,remoteParser_,remoteSignal_));
+    }
+    public void close(Channel target)
+    {
+      target.Close();
+      channels_.Remove(target);
+    }
+    public void HandleAccept(IAsyncResult ar)
+    {
+      TcpListener listener = (TcpListener)ar.AsyncState;
+      Socket socket;
+      try { socket = listener.EndAcceptSocket(ar); }
+      catch (ObjectDisposedException) { return; } // the port was deafened
+      catch (SocketException) { return; }
+      channels_.Add(new Channel(socket,remoteParser_,remoteSignal_));
+      listener.BeginAcceptSocket(HandleAccept,listener);
+    }
+    public List<Channel> channels
+    {
+      get { return channels_; }
+    }
+    public WaitHandle[] RemoteSignals
+    {
+      get { return new WaitHandle[] { remoteSignal_ }; }
+    }
 
     protected List<Source> sources_ = new List<Source> ();
     protected List<Format> formats_ = new List<Format> ();
     protected Factory<Source> sourceFactory_ = new Factory<Source>();
     protected SourceMonitor sourceMonitor_ = new SourceMonitor();
+    protected List<Channel> channels_ = new List<Channel> ();
+    protected ChannelListener channelListener_ = new ChannelListener();
+    protected ChannelParser remoteParser_;
+    protected AutoResetEvent remoteSignal_ = new AutoResetEvent(false);
+    protected static Reformer singleton_ = new Reformer();
   }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic; //Dictionary
 using System.Net; //IPEndPoint
+using reform.core;
 
 namespace reform
 {
@@ -40,8 +41,7 @@ namespace reform
       if (ar.AsyncState is UnicastSource)
       {
         UnicastSource state = (UnicastSource)ar.AsyncState;
-        IPEndPoint remote = state.SourceIP;
-        data.Data = state.EndReceive(ar, ref remote);
+        state.Read(data, ar, HandleRead);
         source = state;
         validSource = true;
       }

@@ -11,7 +11,7 @@ namespace reform.parser
 
     using System;
 using Stack 				= System.Collections.Stack;
-using reform.core;
+using global::reform.core;
 
 public class ReformParser : antlr.LLkParser {
     public const int EOF = 1;

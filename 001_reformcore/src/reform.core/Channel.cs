@@ -1,0 +1,77 @@
+using System;
+using System.Text;
+using System.Threading;
+using System.Net.Sockets;
+
+namespace reform.core
+{
+	/// <summary>A TCP connection to another reform program.  A "request;" message received is
+	/// run by the ChannelParser and answered with "response;" and its output; a "response;"
+	/// message received is printed and sets the response signal.</summary>
+	public class Channel
+	{
+		protected static readonly string REQUEST = "request;";
+		protected static readonly string RESPONSE = "response;";
+
+		protected Socket socket_;
+		protected ChannelParser parser_;
+		protected EventWaitHandle responseSignal_;
+		protected RawData buffer_ = new RawData();
+		protected string description_;
+
+		public Channel(Socket socket, ChannelParser parser, EventWaitHandle responseSignal)
+		{
+			socket_ = socket;
+			parser_ = parser;
+			responseSignal_ = responseSignal;
+			description_ = "channel " + socket.LocalEndPoint + " to " + socket.RemoteEndPoint;
+			ActivateRead();
+		}
+
+		public void Write(RawData data)
+		{
+			socket_.Send(data.Data, 0, (int) data.Total, SocketFlags.None);
+		}
+
+		public void Close()
+		{
+			socket_.Close();
+		}
+
+		public string Description()
+		{
+			return description_;
+		}
+
+		protected void ActivateRead()
+		{
+			socket_.BeginReceive(buffer_.Data, 0, buffer_.Data.Length, SocketFlags.None, HandleRead, null);
+		}
+
+		protected void HandleRead(IAsyncResult ar)
+		{
+			try
+			{
+				buffer_.Total = (uint) socket_.EndReceive(ar);
+				if (buffer_.Total == 0) return;		// closed on the other side
+
+				string message = Encoding.UTF8.GetString(buffer_.Data, 0, (int) buffer_.Total);
+				if (message.StartsWith(REQUEST))
+				{
+					string output = parser_.ParseRemoteString(message.Substring(REQUEST.Length));
+					RawData response = new RawData(0);
+					response.Data = Encoding.UTF8.GetBytes(RESPONSE + output);
+					Write(response);
+				}
+				else if (message.StartsWith(RESPONSE))
+				{
+					Console.Write(message.Substring(RESPONSE.Length));
+					responseSignal_.Set();
+				}
+				ActivateRead();
+			}
+			catch (ObjectDisposedException) { }		// closed on this side
+			catch (SocketException) { }
+		}
+	}
+}
