@@ -76,12 +76,12 @@ namespace reform
       Socket socket = new Socket(AddressFamily.InterNetwork,
                                  SocketType.Stream,ProtocolType.Tcp);
       socket.Connect(host,port);
-      channels_.Add(new Channel(socket,remoteParser_,remoteSignal_));
+      lock (channels_) channels_.Add(new Channel(socket,remoteParser_,remoteSignal_));
     }
     public void close(Channel target)
     {
       target.Close();
-      channels_.Remove(target);
+      lock (channels_) channels_.Remove(target);
     }
     public void HandleAccept(IAsyncResult ar)
     {
@@ -90,7 +90,7 @@ namespace reform
       try { socket = listener.EndAcceptSocket(ar); }
       catch (ObjectDisposedException) { return; } // the port was deafened
       catch (SocketException) { return; }
-      channels_.Add(new Channel(socket,remoteParser_,remoteSignal_));
+      lock (channels_) channels_.Add(new Channel(socket,remoteParser_,remoteSignal_));
       listener.BeginAcceptSocket(HandleAccept,listener);
     }
     public List<Channel> channels
