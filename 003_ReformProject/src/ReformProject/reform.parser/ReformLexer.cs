@@ -45,7 +45,7 @@ namespace reform.parser {
 
 		public IToken nextToken()
 		{
-			while (input_.Peek() != -1 && Char.IsWhiteSpace((char) input_.Peek()))
+			while (PeekIs(Char.IsWhiteSpace))
 				input_.Read();
 
 			int c = input_.Read();
@@ -68,13 +68,13 @@ namespace reform.parser {
 			}
 			if (Char.IsDigit(ch))
 			{
-				while (input_.Peek() != -1 && Char.IsDigit((char) input_.Peek()))
+				while (PeekIs(Char.IsDigit))
 					text.Append((char) input_.Read());
 				return new Token(ReformTokenTypes.INT, text.ToString());
 			}
 			if (Char.IsLetter(ch) || ch == '_')
 			{
-				while (input_.Peek() != -1 && (Char.IsLetterOrDigit((char) input_.Peek()) || input_.Peek() == '_'))
+				while (PeekIs(next => Char.IsLetterOrDigit(next) || next == '_'))
 					text.Append((char) input_.Read());
 				int type;
 				if (!keywords_.TryGetValue(text.ToString(), out type))
@@ -82,6 +82,11 @@ namespace reform.parser {
 				return new Token(type, text.ToString());
 			}
 			throw new Exception("unexpected char: '" + ch + "'");
+		}
+
+		protected bool PeekIs(Func<char, bool> test)
+		{
+			return input_.Peek() != -1 && test((char) input_.Peek());
 		}
 
 		/// <summary>Reads up to the closing quote, keeping quotes and backslash escapes in the text.</summary>
