@@ -1,3 +1,8 @@
+using System.Linq;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace reform.tests
@@ -45,14 +50,42 @@ namespace reform.tests
 		}
 
 		[Fact]
-		public void CloseRemovesTheChannel()
+		public async Task CloseRemovesTheChannel()
 		{
 			Connect(5670);
 			Run("deafen[5670]");
 			Assert.Equal("", Run("close channel[0]"));
 			Assert.Single(reformer.channels);
+			await Task.Delay(200);
+			Assert.StartsWith("error: ", await Task.Run(() => Run("channel[0].sources")).WaitAsync(System.TimeSpan.FromSeconds(5)));
 			Run("close channel[0]");
 			Assert.Equal("<No Channels>\nfoo is undefined\n", Run("channels close foo"));
+		}
+
+		static byte[] Message(string text)
+		{
+			return System.BitConverter.GetBytes(text.Length).Concat(Encoding.UTF8.GetBytes(text)).ToArray();
+		}
+
+		[Fact]
+		public void MessagesJoinedOrSplitOnTheWireRunOneByOne()
+		{
+			Run("listen[5680 \"127.0.0.1\"]");
+			using (TcpClient other = new TcpClient("127.0.0.1", 5680))
+			{
+				other.Client.Send(Message("request;print 1").Concat(Message("request;print 2")).ToArray());
+				byte[] split = Message("request;print 3");
+				other.Client.Send(split, 0, 6, SocketFlags.None);
+				Thread.Sleep(100);
+				other.Client.Send(split, 6, split.Length - 6, SocketFlags.None);
+				byte[] expected = Message("response;1\n").Concat(Message("response;2\n")).Concat(Message("response;3\n")).ToArray();
+				byte[] received = new byte[expected.Length];
+				other.Client.ReceiveTimeout = 5000;
+				for (int count = 0; count < received.Length; )
+					count += other.Client.Receive(received, count, received.Length - count, SocketFlags.None);
+				Assert.Equal(expected, received);
+			}
+			Run("deafen[5680]");
 		}
 	}
 }

@@ -1,5 +1,7 @@
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
+using reform.core;
 using Xunit;
 
 namespace reform.tests
@@ -43,6 +45,7 @@ namespace reform.tests
 				receiver.Client.ReceiveTimeout = 5000;
 				Run("create[unicast in 5630] create[unicast out 5631 \"127.0.0.1\"] create[unicast out 5632 \"127.0.0.1\"]");
 				Assert.Equal("", Run("source[0] -> source[2] source[0] -> source[1]"));
+				Assert.Equal("error: Attempt to write from an IN source.", Run("source[0] -> source[0]"));
 				IPEndPoint from = null;
 				foreach (string datagram in new string[] { "first", "second", "third" })
 				{
@@ -50,6 +53,19 @@ namespace reform.tests
 					Assert.Equal(datagram, System.Text.Encoding.UTF8.GetString(receiver.Receive(ref from)));
 				}
 			}
+		}
+
+		[Fact]
+		public void ARemovedOrClosedSourceStopsReadingQuietly()
+		{
+			Run("create[unicast in 5633]");
+			Source source = reformer.sources[0];
+			reformer.close(source);
+			using (UdpClient sender = new UdpClient()) sender.Send(new byte[] { 1 }, 1, "127.0.0.1", 5633);
+			Thread.Sleep(200);
+			source.Close();
+			Thread.Sleep(200);
+			Assert.Equal("<No Sources>\n", Run("sources"));
 		}
 	}
 }

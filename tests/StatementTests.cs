@@ -12,6 +12,8 @@ namespace reform.tests
 			Assert.Equal("x\n", Run("print 'x'"));
 			Assert.Equal("foo is undefined\n", Run("print foo"));
 			Assert.Equal("a\\\"b\n", Run("print \"a\\\"b\""));
+			Assert.Equal("a;b\n", Run("print \"a;b\""));
+			Assert.Equal("", Run("print source[x]"));
 		}
 
 		[Fact]

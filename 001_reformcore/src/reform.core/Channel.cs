@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Text;
 using System.Threading;
 using System.Net.Sockets;
@@ -7,7 +8,8 @@ namespace reform.core
 {
 	/// <summary>A TCP connection to another reform program.  A "request;" message received is
 	/// run by the ChannelParser and answered with "response;" and its output; a "response;"
-	/// message received is printed and sets the response signal.</summary>
+	/// message received is printed and sets the response signal.  Each message goes with its
+	/// length before it, as TCP may split a message over several receives or join two in one.</summary>
 	public class Channel
 	{
 		protected static readonly string REQUEST = "request;";
@@ -17,6 +19,7 @@ namespace reform.core
 		protected ChannelParser parser_;
 		protected EventWaitHandle responseSignal_;
 		protected RawData buffer_ = new RawData();
+		protected List<byte> received_ = new List<byte>();	// the bytes of messages not yet whole
 		protected string description_;
 
 		public Channel(Socket socket, ChannelParser parser, EventWaitHandle responseSignal)
@@ -30,7 +33,10 @@ namespace reform.core
 
 		public void Write(RawData data)
 		{
-			socket_.Send(data.Data, 0, (int) data.Total, SocketFlags.None);
+			byte[] message = new byte[4 + data.Total];
+			BitConverter.GetBytes((int) data.Total).CopyTo(message, 0);
+			Array.Copy(data.Data, 0, message, 4, data.Total);
+			socket_.Send(message);
 		}
 
 		public void Close()
@@ -53,25 +59,32 @@ namespace reform.core
 			try
 			{
 				buffer_.Total = (uint) socket_.EndReceive(ar);
-				if (buffer_.Total == 0) return;		// closed on the other side
+				if (buffer_.Total == 0) { Close(); return; }	// closed on the other side: a request now fails
 
-				string message = Encoding.UTF8.GetString(buffer_.Data, 0, (int) buffer_.Total);
-				if (message.StartsWith(REQUEST))
+				received_.AddRange(new ArraySegment<byte>(buffer_.Data, 0, (int) buffer_.Total));
+				int length;
+				while (received_.Count >= 4
+				       && received_.Count >= 4 + (length = BitConverter.ToInt32(received_.ToArray(), 0)))
 				{
-					string output = parser_.ParseRemoteString(message.Substring(REQUEST.Length));
-					RawData response = new RawData(0);
-					response.Data = Encoding.UTF8.GetBytes(RESPONSE + output);
-					Write(response);
-				}
-				else if (message.StartsWith(RESPONSE))
-				{
-					Console.Write(message.Substring(RESPONSE.Length));
-					responseSignal_.Set();
+					string message = Encoding.UTF8.GetString(received_.ToArray(), 4, length);
+					received_.RemoveRange(0, 4 + length);
+					if (message.StartsWith(REQUEST))
+					{
+						string output = parser_.ParseRemoteString(message.Substring(REQUEST.Length));
+						RawData response = new RawData(0);
+						response.Data = Encoding.UTF8.GetBytes(RESPONSE + output);
+						Write(response);
+					}
+					else if (message.StartsWith(RESPONSE))
+					{
+						Console.Write(message.Substring(RESPONSE.Length));
+						responseSignal_.Set();
+					}
 				}
 				ActivateRead();
 			}
 			catch (ObjectDisposedException) { }		// closed on this side
-			catch (SocketException) { }
+			catch (SocketException) { Close(); }			// reset on the other side
 		}
 	}
 }

@@ -86,12 +86,15 @@ namespace reform
     public void HandleAccept(IAsyncResult ar)
     {
       TcpListener listener = (TcpListener)ar.AsyncState;
-      Socket socket;
-      try { socket = listener.EndAcceptSocket(ar); }
-      catch (ObjectDisposedException) { return; } // the port was deafened
-      catch (SocketException) { return; }
-      lock (channels_) channels_.Add(new Channel(socket,remoteParser_,remoteSignal_));
-      listener.BeginAcceptSocket(HandleAccept,listener);
+      try
+      {
+        Socket socket = listener.EndAcceptSocket(ar);
+        lock (channels_) channels_.Add(new Channel(socket,remoteParser_,remoteSignal_));
+      }
+      catch (InvalidOperationException) { return; } // the port was deafened (closed or stopped)
+      catch (SocketException) { } // this connection failed; the port takes the next one
+      try { listener.BeginAcceptSocket(HandleAccept,listener); }
+      catch (InvalidOperationException) { } // the port was deafened meanwhile
     }
     public List<Channel> channels
     {

@@ -48,8 +48,8 @@ namespace reform
     public void Read(RawData data, IAsyncResult ar,
                      AsyncCallback requestCallback)
     {
-      data.Data = this.EndReceive(ar, ref sourceIP_);
-      this.BeginReceive(requestCallback,this);
+      try { data.Data = this.EndReceive(ar, ref sourceIP_); }
+      finally { this.BeginReceive(requestCallback,this); } // read on after a failed receive
     }
     public void Write(RawData data)
     {

@@ -914,7 +914,7 @@ public class ReformParser : antlr.LLkParser {
 			case TK_source:
 			{
 				s=source_index(prefix);
-				if (0 == inputState.guessing)
+				if (0 == inputState.guessing && s != null)
 				{
 					response = "DESC;" + s.Description();
 				}
@@ -923,7 +923,7 @@ public class ReformParser : antlr.LLkParser {
 			case TK_format:
 			{
 				f=format_index(prefix);
-				if (0 == inputState.guessing)
+				if (0 == inputState.guessing && f != null)
 				{
 					response = "DESC;" + f.Description();
 				}
@@ -932,7 +932,7 @@ public class ReformParser : antlr.LLkParser {
 			case TK_channel:
 			{
 				c=channel_index(prefix);
-				if (0 == inputState.guessing)
+				if (0 == inputState.guessing && c != null)
 				{
 					response = "DESC;" + c.Description();
 				}
@@ -1092,9 +1092,9 @@ public class ReformParser : antlr.LLkParser {
 				throw new NoViableAltException(LT(1), getFilename());
 			}
 			}
-			if (0 == inputState.guessing)
+			if (0 == inputState.guessing && val != null)
 			{
-				string[] tmp = val.Split(';');
+				string[] tmp = val.Split(new char[] {';'}, 2);
 					    if(tmp[0] == "ID")
 						writer.WriteLine("{0} is undefined", tmp[1]);
 					    else if (tmp[0] == "CHAR_LITERAL" || tmp[0] == "STRING_LITERAL")
