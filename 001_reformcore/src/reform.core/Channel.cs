@@ -62,11 +62,12 @@ namespace reform.core
 				if (buffer_.Total == 0) { Close(); return; }	// closed on the other side: a request now fails
 
 				received_.AddRange(new ArraySegment<byte>(buffer_.Data, 0, (int) buffer_.Total));
-				int length;
-				while (received_.Count >= 4
-				       && received_.Count >= 4 + (length = BitConverter.ToInt32(received_.ToArray(), 0)))
+				while (received_.Count >= 4)
 				{
-					string message = Encoding.UTF8.GetString(received_.ToArray(), 4, length);
+					byte[] bytes = received_.ToArray();
+					int length = BitConverter.ToInt32(bytes, 0);
+					if (bytes.Length < 4 + length) break;	// the rest comes with a later receive
+					string message = Encoding.UTF8.GetString(bytes, 4, length);
 					received_.RemoveRange(0, 4 + length);
 					if (message.StartsWith(REQUEST))
 					{
