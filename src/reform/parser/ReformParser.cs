@@ -7,10 +7,7 @@ namespace reform.parser
     using antlr.collections.impl;
     using System.Collections;
     using System.Collections.Generic;
-    using Hashtable = System.Collections.Specialized.StringDictionary;
 
-    using System;
-using Stack 				= System.Collections.Stack;
 using global::reform.core;
 
 public class ReformParser : antlr.LLkParser {
@@ -963,9 +960,6 @@ public class ReformParser : antlr.LLkParser {
 	{
 		
 		uint reqId;
-		Source            s;
-		Format            f;
-		Channel           c;
 		
 		try {      // for error handling
 			switch (LA(1))
