@@ -43,7 +43,6 @@ namespace reform
                  "Attempt to read from an OUT source.");
       
       data.Data = this.Receive(ref sourceIP_);
-      return;
     }
     public void Read(RawData data, IAsyncResult ar,
                      AsyncCallback requestCallback)
