@@ -34,7 +34,7 @@ namespace reform.core
         public void Append(byte[] data, uint total) 
         {
             for (uint i = 0; i < total; i++) {
-                data_[(i + total_)] = data[i];
+                data_[i + total_] = data[i];
             }
             total_ += total;
         }
